@@ -1,0 +1,125 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Windows.Forms;
+using Microsoft.Win32;
+
+// WiMax's state is static, so the tests run one at a time.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
+namespace YellowFinRemoteManager.Tests
+{
+    /// <summary>
+    /// The unit's end of a Portal: a listener on 127.0.0.1 that reads the program's frames and
+    /// sends records, per the wire in Portal.
+    /// </summary>
+    class Loopback : IDisposable
+    {
+        private TcpListener listener = new TcpListener(IPAddress.Loopback, 0);
+        private TcpClient unit;
+        private NetworkStream stream;
+
+        public Loopback()
+        {
+            listener.Start();
+        }
+
+        public int Port
+        {
+            get { return ((IPEndPoint)listener.LocalEndpoint).Port; }
+        }
+
+        /// <summary>
+        /// Connects a Portal to this listener and hands it to WiMax.
+        /// </summary>
+        public Portal Connect()
+        {
+            Portal portal = new Portal();
+            portal.Connect("127.0.0.1", Port);
+            WiMax.SetPortalReference(ref portal);
+            Accept();
+            return portal;
+        }
+
+        public void Accept()
+        {
+            unit = listener.AcceptTcpClient();
+            unit.ReceiveTimeout = 10000;
+            stream = unit.GetStream();
+        }
+
+        public byte[] ReadFrame()
+        {
+            return ReadExactly(BitConverter.ToUInt16(ReadExactly(2), 0));
+        }
+
+        public void SendRecord(params byte[] record)
+        {
+            stream.Write(BitConverter.GetBytes((ushort)record.Length), 0, 2);
+            stream.Write(record, 0, record.Length);
+        }
+
+        /// <summary>
+        /// True when the program has closed its end.
+        /// </summary>
+        public bool Closed()
+        {
+            return stream.Read(new byte[1], 0, 1) == 0;
+        }
+
+        private byte[] ReadExactly(int n)
+        {
+            byte[] buffer = new byte[n];
+            for (int done = 0; done < n; )
+            {
+                int got = stream.Read(buffer, done, n - done);
+                if (got == 0)
+                    throw new EndOfStreamException();
+                done += got;
+            }
+            return buffer;
+        }
+
+        public void Dispose()
+        {
+            if (unit != null)
+                unit.Close();
+            listener.Stop();
+            WiMax.Port = null;
+        }
+
+        /// <summary>
+        /// Deletes the saved settings, so Restore.Open fails as on a first start.
+        /// </summary>
+        public static void ClearSettings()
+        {
+            Registry.CurrentUser.DeleteSubKeyTree(Save.KEY, false);
+        }
+
+        /// <summary>
+        /// Runs action, closing each message box it opens.
+        /// </summary>
+        public static void DismissingMessages(Action action)
+        {
+            Timer timer = new Timer();
+            timer.Interval = 200;
+            timer.Tick += delegate
+            {
+                foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+                    if (form.Modal)
+                        form.Close();
+            };
+            timer.Start();
+            try
+            {
+                action();
+            }
+            finally
+            {
+                timer.Dispose();
+            }
+        }
+    }
+}
