@@ -285,15 +285,15 @@ namespace YellowFinRemoteManager
         {
             double frequency = 0.0;
 
-            LTE.ClearFrequencyList();
+            WiMax.ClearFrequencyList();
             for (int i = 0; i < lbList.Items.Count; i++)
             {
                 // Entries are text in the displayed unit. An entry that does not parse is sent as
                 // 0, and each value is converted to MHz before it is added.
                 Double.TryParse(lbList.Items[i].ToString(), out frequency);
-                LTE.AddFrequency(MHz(frequency));
+                WiMax.AddFrequency(MHz(frequency));
             }
-            LTE.SendFrequencyList();
+            WiMax.SendFrequencyList();
 
             tbFrequency.Focus();
             // btnSetList also carries DialogResult.OK, which a modal caller sees.
