@@ -109,6 +109,11 @@ namespace YellowFinRemoteManager
             // The Y axis runs from 100% at the top to 0% at the bottom.
             mpath.SetDataRangeY(100, 0);
 
+            rssi.Slide += new TemporalWBar.SlideEventHandler(rssi_Slide);
+            cinr.Slide += new TemporalWBar.SlideEventHandler(cinr_Slide);
+            mpath.Slide += new MultipathGrid.SlideEventHandler(mpath_Slide);
+            spec.Slide += new Grid.SlideEventHandler(spec_Slide);
+
             // Starts on the RSSI graph, matching rbRssi being checked in the designer.
             ShowcaseRssi();            
         }

@@ -8,14 +8,9 @@ namespace YellowFinRemoteManager.Tests
 {
     public class EditorTests
     {
-        private static T Find<T>(Control form, string name) where T : Control
-        {
-            return (T)form.Controls.Find(name, true)[0];
-        }
-
         private static void TypeLine(FrequencyList editor, string line)
         {
-            TextBox text = Find<TextBox>(editor, "tbFrequency");
+            TextBox text = Screens.Find<TextBox>(editor, "tbFrequency");
             text.Text = line;
             typeof(FrequencyList).GetMethod("tbFrequency_KeyUp", BindingFlags.NonPublic | BindingFlags.Instance)
                 .Invoke(editor, new object[] { text, new KeyEventArgs(Keys.Return) });
@@ -31,18 +26,18 @@ namespace YellowFinRemoteManager.Tests
                 unit.Connect();
                 WiMax.FrequencyListUpdated = true;
                 editor.Show();
-                ListBox list = Find<ListBox>(editor, "lbList");
+                ListBox list = Screens.Find<ListBox>(editor, "lbList");
 
                 TypeLine(editor, "2490");
                 TypeLine(editor, "not a number");
                 Assert.Equal(new[] { "2490.00", "0.00" }, list.Items.Cast<string>());
 
-                Find<RadioButton>(editor, "rbkHz").Checked = true;
+                Screens.Find<RadioButton>(editor, "rbkHz").Checked = true;
                 Assert.Equal("2490000.00", list.Items[0]);
-                Find<RadioButton>(editor, "rbGHz").Checked = true;
+                Screens.Find<RadioButton>(editor, "rbGHz").Checked = true;
                 Assert.Equal("2.49", list.Items[0]);
 
-                Find<Button>(editor, "btnSetList").PerformClick();
+                Screens.Find<Button>(editor, "btnSetList").PerformClick();
                 byte[] packet = unit.ReadFrame();
                 Assert.Equal(new byte[] { WiMax.cmdSetWiFrequency, 2 }, packet.Take(2));
                 Assert.Equal(49800u, BitConverter.ToUInt32(packet, 2));

@@ -122,4 +122,26 @@ namespace YellowFinRemoteManager.Tests
             }
         }
     }
+
+    /// <summary>
+    /// Finds the screens' controls, by name or as the first of a type.
+    /// </summary>
+    static class Screens
+    {
+        public static T Find<T>(Control root, string name) where T : Control
+        {
+            return (T)root.Controls.Find(name, true)[0];
+        }
+
+        public static T Find<T>(Control root) where T : Control
+        {
+            foreach (Control child in root.Controls)
+            {
+                T found = child as T ?? Find<T>(child);
+                if (found != null)
+                    return found;
+            }
+            return null;
+        }
+    }
 }

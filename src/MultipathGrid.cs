@@ -1,0 +1,20 @@
+using System;
+using System.Windows.Forms;
+
+namespace YellowFinRemoteManager
+{
+    /// <summary>
+    /// The multipath graph: a Grid with the given number of traces, each point a bar from 0.
+    /// </summary>
+    public class MultipathGrid : Grid
+    {
+        public MultipathGrid(Control parent, int traces) : base(parent, traces)
+        {
+        }
+
+        public void SetPoint(uint x, int trace, int value)
+        {
+            SetPoint(trace, x, 0, value);
+        }
+    }
+}
