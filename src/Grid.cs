@@ -37,7 +37,7 @@ namespace YellowFinRemoteManager
         public bool DrawTracker = true;
 
         private int[][] from;
-        private int[][] to;
+        internal int[][] to;
         private double xMin = 0, xMax = 1023;
         private double yTop = 100, yBottom = 0;
         private double legendMin = 0, legendMax = 1023;

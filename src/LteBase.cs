@@ -447,6 +447,11 @@ namespace YellowFinRemoteManager
             mpath.SetDataRangeX(0, 63);
             mpath.SetDataRangeY(200, 0);
 
+            rssi.Slide += new TemporalWBar.SlideEventHandler(rssi_Slide);
+            cinr.Slide += new TemporalWBar.SlideEventHandler(cinr_Slide);
+            mpath.Slide += new MultipathGrid.SlideEventHandler(mpath_Slide);
+            spec.Slide += new Grid.SlideEventHandler(spec_Slide);
+
             ShowcaseRssi();
         }
 
@@ -459,11 +464,11 @@ namespace YellowFinRemoteManager
             switch (e.Direction)
             {
                 case -1:
-                    LTE.SetProcessingMode(true, false, false);
+                    WiMax.SetProcessingMode(true, false, false);
                     SlideLeft(pnlWPCinr, pnlWPMultipath);
                     break;
                 case 1:
-                    LTE.SetProcessingMode(false, true, false);
+                    WiMax.SetProcessingMode(false, true, false);
                     SlideRight(pnlWPCinr, pnlWPRssi);
                     break;
             }
@@ -474,11 +479,11 @@ namespace YellowFinRemoteManager
             switch (e.Direction)
             {
                 case -1:
-                    LTE.SetProcessingMode(true, false, false);
+                    WiMax.SetProcessingMode(true, false, false);
                     SlideLeft(pnlWPRssi, pnlWPCinr);
                     break;
                 case 1:
-                    LTE.SetProcessingMode(false, true, false);
+                    WiMax.SetProcessingMode(false, true, false);
                     SlideRight(pnlWPRssi, pnlWPSpectrum);
                     break;
             }
@@ -489,11 +494,11 @@ namespace YellowFinRemoteManager
             switch (e.Direction)
             {
                 case -1:
-                    LTE.SetProcessingMode(false, true, false);
+                    WiMax.SetProcessingMode(false, true, false);
                     SlideLeft(pnlWPMultipath, pnlWPSpectrum);
                     break;
                 case 1:
-                    LTE.SetProcessingMode(false, false, false);
+                    WiMax.SetProcessingMode(false, false, false);
                     SlideRight(pnlWPMultipath, pnlWPRssi);
                     break;
             }
@@ -504,11 +509,11 @@ namespace YellowFinRemoteManager
             switch (e.Direction)
             {
                 case -1:
-                    LTE.SetProcessingMode(false, false, false);
+                    WiMax.SetProcessingMode(false, false, false);
                     SlideLeft(pnlWPSpectrum, pnlWPRssi);
                     break;
                 case 1:
-                    LTE.SetProcessingMode(true, false, false);
+                    WiMax.SetProcessingMode(true, false, false);
                     SlideRight(pnlWPSpectrum, pnlWPMultipath);
                     break;
             }
@@ -591,8 +596,8 @@ namespace YellowFinRemoteManager
             tbID.Text = data.ID.ToString();
             tbRssi.Text = data.RSSI.ToString("F02");
             tbRsrp.Text = data.RSSP.ToString("F02");
-            // The frequency comes from LTE.SingleFrequency, not from the incoming data.
-            tbFrequency.Text = LTE.Rf.MHz(LTE.SingleFrequency).ToString("F02") + " MHz";
+            // The frequency comes from WiMax.SingleFrequency, not from the incoming data.
+            tbFrequency.Text = WiMax.Rf.MHz(WiMax.SingleFrequency).ToString("F02") + " MHz";
             tbRsrq.Text = data.RSRQ.ToString("F02");
             tbCinr.Text = data.CINR.ToString("F02");
 
@@ -935,7 +940,7 @@ namespace YellowFinRemoteManager
                 // RSSI and CINR both send flag 0. Only multipath (1) and spectrum (2) ask the
                 // device for extra data.
                 SingleParms.Flags = 0;
-                LTE.SendSingleParameters();
+                WiMax.SendSingleParameters();
             }
         }
 
@@ -945,7 +950,7 @@ namespace YellowFinRemoteManager
             {
                 ShowcaseCinr();
                 SingleParms.Flags = 0;
-                LTE.SendSingleParameters();
+                WiMax.SendSingleParameters();
             }
         }
 
@@ -955,7 +960,7 @@ namespace YellowFinRemoteManager
             {
                 ShowcaseMultipath();
                 SingleParms.Flags = 1; //Multipath
-                LTE.SendSingleParameters();
+                WiMax.SendSingleParameters();
             }
         }
 
@@ -965,7 +970,7 @@ namespace YellowFinRemoteManager
             {
                 ShowcaseSpectrum();
                 SingleParms.Flags = 2;//Spectrum
-                LTE.SendSingleParameters();
+                WiMax.SendSingleParameters();
             }
         }
 

@@ -13,7 +13,6 @@ namespace YellowFinRemoteManager
         private GUIList gl;
         private BarChart bc;
         private Grid mpath, spec;
-        private ColorButton c;
 
         protected override void Dispose(bool disposing)
         {

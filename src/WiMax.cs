@@ -44,6 +44,7 @@ namespace YellowFinRemoteManager
         public const int cmdSetWiFrequency          = 14;
         public const int cmdGetWiFrequency          = 15;
         public const int cmdSetWiParms              = 32;
+        public const int cmdSetSingleParms          = 34;
         #endregion Commands (operational)
 
 
@@ -65,6 +66,7 @@ namespace YellowFinRemoteManager
         public const int rspSpectrumData            = 19;
         public const int rspWiMaxData               = 22;
         public const int rspSingleIndexData         = 23;
+        public const int rspLteData                 = 24;
         public const int rspSetWiParms              = 32;
         public const int rspWiFrequencyChanged      = 33;
 
@@ -84,6 +86,7 @@ namespace YellowFinRemoteManager
         public static SpectrumData SpecData = new SpectrumData();
         public static SpectrumParms SpecParms = new SpectrumParms();
         public static WiMaxData WiData = new WiMaxData();
+        public static LteData LtData = new LteData();
         public static GPSData ThisGPS = new GPSData();
         public static RF Rf = new RF();
         public static Portal Port = null;
@@ -224,6 +227,10 @@ namespace YellowFinRemoteManager
 
                 case rspWiFrequencyChanged:
                     StoreWiMaxFrequency(data, bytes);
+                    break;
+
+                case rspLteData:
+                    LtData.Load(data, bytes);
                     break;
 
                 default:
@@ -373,6 +380,17 @@ namespace YellowFinRemoteManager
                 packet[1] |= 2;
             if (preamble_map)
                 packet[1] |= 4;
+            if (Port != null)
+                Port.Write(packet, 3);
+        }
+
+
+        public static void SendSingleParameters()
+        {
+            byte[] packet = new byte[3];
+            packet[0] = cmdSetSingleParms;
+            packet[1] = SingleIndex;
+            packet[2] = SingleParms.Flags;
             if (Port != null)
                 Port.Write(packet, 3);
         }

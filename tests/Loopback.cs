@@ -133,6 +133,25 @@ namespace YellowFinRemoteManager.Tests
             return (T)root.Controls.Find(name, true)[0];
         }
 
+        /// <summary>
+        /// An LTE data record's data: base id, RSSI in dBm, RSRP, RSRQ and CINR, flags, then the
+        /// multipath and spectrum words the flags announce.
+        /// </summary>
+        public static byte[] LteRecord(UInt16 id, short rssi, byte flags, params short[] words)
+        {
+            short[] values = { rssi, (short)(rssi - 20), -10, 12 };
+            return BitConverter.GetBytes(id).Concat(values.SelectMany(v => BitConverter.GetBytes((short)(16 * v))))
+                .Concat(new byte[] { flags }).Concat(words.SelectMany(w => BitConverter.GetBytes(w))).ToArray();
+        }
+
+        public static LteData Base(UInt16 id, short rssi, byte flags, params short[] words)
+        {
+            byte[] record = LteRecord(id, rssi, flags, words);
+            LteData data = new LteData();
+            data.Load(record, (uint)record.Length);
+            return data;
+        }
+
         public static T Find<T>(Control root) where T : Control
         {
             foreach (Control child in root.Controls)

@@ -1,0 +1,62 @@
+using System;
+using Evrafen;
+
+namespace YellowFinRemoteManager
+{
+    /// <summary>
+    /// One LTE base as the unit hears it, from one record (rspLteData). Layout: UInt16 ID, Int16
+    /// RSSI, RSRP, RSRQ, CINR (each in 1/16 units), byte flags (1: multipath follows, 2: spectrum
+    /// follows), then 64 x (Int16 re, Int16 im) when multipath, then 64 x Int16 when spectrum.
+    /// </summary>
+    public class LteData
+    {
+        public const int POINTS = 64;
+        public const byte MULTIPATH_FOLLOWS = 1;
+        public const byte SPECTRUM_FOLLOWS = 2;
+
+        public UInt16 ID;
+        public double RSSI;
+        public double RSSP;
+        public double RSRQ;
+        public double CINR;
+
+        public bool MultipathLoaded;
+        public Complex[] Mp = new Complex[POINTS];
+        public bool SpectrumLoaded;
+        public Int16[] Spec = new Int16[POINTS];
+        public int SpecTotal;
+
+        public LteData()
+        {
+            for (int i = 0; i < POINTS; i++)
+                Mp[i] = new Complex(0);
+        }
+
+        public void Load(byte[] data, UInt32 length)
+        {
+            ID = BitConverter.ToUInt16(data, 0);
+            RSSI = BitConverter.ToInt16(data, 2) / 16.0;
+            RSSP = BitConverter.ToInt16(data, 4) / 16.0;
+            RSRQ = BitConverter.ToInt16(data, 6) / 16.0;
+            CINR = BitConverter.ToInt16(data, 8) / 16.0;
+            byte flags = data[10];
+            int i = 11;
+
+            MultipathLoaded = (flags & MULTIPATH_FOLLOWS) != 0;
+            for (int k = 0; MultipathLoaded && k < POINTS; k++, i += 4)
+            {
+                Mp[k].re = BitConverter.ToInt16(data, i);
+                Mp[k].im = BitConverter.ToInt16(data, i + 2);
+            }
+
+            SpectrumLoaded = (flags & SPECTRUM_FOLLOWS) != 0;
+            if (SpectrumLoaded)
+                SpecTotal = 0;
+            for (int k = 0; SpectrumLoaded && k < POINTS; k++, i += 2)
+            {
+                Spec[k] = BitConverter.ToInt16(data, i);
+                SpecTotal += Spec[k];
+            }
+        }
+    }
+}
