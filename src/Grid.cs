@@ -6,8 +6,8 @@ namespace YellowFinRemoteManager
 {
     /// <summary>
     /// A graph drawn on the panel handed to its constructor. Each trace holds one bar per data
-    /// position x, from one value to another, scaled into the data ranges and framed by the
-    /// legends. A drag across it of more than a quarter of its width raises Slide: Direction -1
+    /// position x, rising from the bottom of the Y range to its value, scaled into the data ranges
+    /// and framed by the legends. A drag across it of more than a quarter of its width raises Slide: Direction -1
     /// for a drag to the left, 1 for a drag to the right.
     /// </summary>
     public class Grid : Control
@@ -60,7 +60,7 @@ namespace YellowFinRemoteManager
         }
 
         /// <summary>
-        /// Makes room for n data positions in each trace, all empty.
+        /// Makes room for n data positions in each trace, all without a bar.
         /// </summary>
         public void AllocateArrays(uint n)
         {
@@ -68,6 +68,8 @@ namespace YellowFinRemoteManager
             {
                 from[t] = new int[n];
                 to[t] = new int[n];
+                for (int x = 0; x < n; x++)
+                    to[t][x] = int.MinValue;
             }
         }
 
@@ -90,11 +92,12 @@ namespace YellowFinRemoteManager
         }
 
         /// <summary>
-        /// Sets the bar of trace at data position x to run from start to value.
+        /// Sets the bar of trace at data position x to run from offset above the bottom of the Y
+        /// range to value.
         /// </summary>
-        public void SetPoint(int trace, uint x, int start, int value)
+        public void SetPoint(int trace, uint x, int offset, int value)
         {
-            from[trace][x] = start;
+            from[trace][x] = offset;
             to[trace][x] = value;
         }
 
@@ -138,18 +141,22 @@ namespace YellowFinRemoteManager
                     g.DrawString(legendMin.ToString("F02"), Font, text, plot.Left, plot.Bottom + 3, centered);
                     g.DrawString(legendMax.ToString("F02"), Font, text, plot.Right, plot.Bottom + 3, centered);
                 }
-                centered.FormatFlags = StringFormatFlags.DirectionVertical;
-                g.DrawString(LeftLegendStr, Font, text, 2, plot.Top + plot.Height / 2, centered);
+                g.TranslateTransform(4, plot.Top + plot.Height / 2);
+                g.RotateTransform(-90);
+                g.DrawString(LeftLegendStr, Font, text, 0, 0, centered);
+                g.ResetTransform();
             }
 
+            int width = Math.Max(1, (int)(plot.Width / (xMax - xMin + 1)) - 1);
             for (int t = 0; t < to.Length; t++)
             {
                 for (int x = 0; x < to[t].Length && x <= xMax; x++)
                 {
                     if (x < xMin)
                         continue;
-                    int px = plot.Left + (int)((x - xMin) * plot.Width / Math.Max(xMax - xMin, 1));
-                    g.DrawLine(Pens.Lime, px, ToY(plot, from[t][x]), px, ToY(plot, to[t][x]));
+                    int px = plot.Left + (int)((x - xMin) * plot.Width / (xMax - xMin + 1));
+                    int y1 = ToY(plot, yBottom + from[t][x]), y2 = ToY(plot, to[t][x]);
+                    g.FillRectangle(Brushes.Lime, px, Math.Min(y1, y2), width, Math.Abs(y2 - y1));
                 }
             }
 

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 namespace YellowFinRemoteManager
 {
     /// <summary>
-    /// The multipath graph: a Grid with the given number of traces, each point a bar from 0.
+    /// The multipath graph: a Grid with the given number of traces, each point a bar.
     /// </summary>
     public class MultipathGrid : Grid
     {

@@ -5,8 +5,7 @@ namespace YellowFinRemoteManager
 {
     /// <summary>
     /// A value over time, one bar a second. SetPoint takes the latest value; while engaged, each
-    /// tick appends it at the right as a bar from the bottom of the graph and redraws. The
-    /// defaults fit RSSI in dBm.
+    /// tick appends it at the right as a bar and redraws. The defaults fit RSSI in dBm.
     /// </summary>
     public class TemporalWBar : Grid
     {
@@ -74,7 +73,7 @@ namespace YellowFinRemoteManager
             Array.Copy(history, 1, history, 0, POINTS - 1);
             history[POINTS - 1] = latest;
             for (uint x = 0; x < POINTS; x++)
-                SetPoint(0, x, yMin, history[x]);
+                SetPoint(0, x, 0, history[x]);
             Display();
         }
     }
