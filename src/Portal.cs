@@ -65,7 +65,7 @@ namespace YellowFinRemoteManager
             {
                 while (true)
                 {
-                    byte[] frame = ReadExactly(BitConverter.ToUInt16(ReadExactly(2), 0));
+                    byte[] frame = ReadExactly(stream, BitConverter.ToUInt16(ReadExactly(stream, 2), 0));
                     if (frame.Length == 0)
                         continue;
                     byte[] data = new byte[frame.Length - 1];
@@ -82,7 +82,10 @@ namespace YellowFinRemoteManager
             }
         }
 
-        private byte[] ReadExactly(int n)
+        /// <summary>
+        /// Reads n bytes; throws EndOfStreamException when the other end has closed.
+        /// </summary>
+        internal static byte[] ReadExactly(Stream stream, int n)
         {
             byte[] buffer = new byte[n];
             int done = 0;

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
@@ -52,7 +51,7 @@ namespace YellowFinRemoteManager.Tests
 
         public byte[] ReadFrame()
         {
-            return ReadExactly(BitConverter.ToUInt16(ReadExactly(2), 0));
+            return Portal.ReadExactly(stream, BitConverter.ToUInt16(Portal.ReadExactly(stream, 2), 0));
         }
 
         public void SendRecord(params byte[] record)
@@ -67,19 +66,6 @@ namespace YellowFinRemoteManager.Tests
         public bool Closed()
         {
             return stream.Read(new byte[1], 0, 1) == 0;
-        }
-
-        private byte[] ReadExactly(int n)
-        {
-            byte[] buffer = new byte[n];
-            for (int done = 0; done < n; )
-            {
-                int got = stream.Read(buffer, done, n - done);
-                if (got == 0)
-                    throw new EndOfStreamException();
-                done += got;
-            }
-            return buffer;
         }
 
         public void Dispose()
