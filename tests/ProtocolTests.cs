@@ -50,6 +50,28 @@ namespace YellowFinRemoteManager.Tests
         }
 
         [Fact]
+        public void BandSpectrumAndGpsRecordsAreDecoded()
+        {
+            // Band data, 2410 to 2450 MHz, pulls the default scan (2400 to 2500 MHz) inside it.
+            WiMax.SpecParms = new SpectrumParms();
+            WiMax.ProcessRecord(WiMax.rspGetBandData, BitConverter.GetBytes(48200u).Concat(BitConverter.GetBytes(49000u)).ToArray(), 8);
+            Assert.Equal(2410.0, WiMax.Rf.MHz(WiMax.Rf.Low));
+            Assert.Equal(48200u, WiMax.SpecParms.StartBin);
+            Assert.Equal(800u, WiMax.SpecParms.NumberOfBins);
+
+            WiMax.SetTriggerOn();
+            WiMax.ProcessRecord(WiMax.rspSpectrumData, new byte[] { 0, 10, 0, 0xEC, 0xFF }, 5);
+            Assert.True(WiMax.TriggerWaiting);
+            WiMax.ProcessRecord(WiMax.rspSpectrumData, new byte[] { 1, 10, 0, 0xEC, 0xFF }, 5);
+            Assert.False(WiMax.TriggerWaiting);
+            Assert.Equal(new short[] { 10, -20 }, WiMax.SpecData.Levels);
+
+            WiMax.ProcessRecord(WiMax.rspGPSData, BitConverter.GetBytes(51500000).Concat(BitConverter.GetBytes(-120000)).ToArray(), 8);
+            Assert.Equal(51.5, WiMax.ThisGPS.Latitude);
+            Assert.Equal(-0.12, WiMax.ThisGPS.Longitude);
+        }
+
+        [Fact]
         public void LowBatteryClosesThePort()
         {
             using (Loopback unit = new Loopback())
