@@ -2,6 +2,7 @@ using System;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Windows.Forms;
 using Microsoft.Win32;
 
@@ -136,6 +137,16 @@ namespace YellowFinRemoteManager.Tests
             LteData data = new LteData();
             data.Load(record, (uint)record.Length);
             return data;
+        }
+
+        /// <summary>
+        /// Chooses a row of the channel screen's list as a double-click on it does.
+        /// </summary>
+        public static void Choose(GUIList list, int row)
+        {
+            list.Items[row].Selected = true;
+            typeof(GUIList).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(list, new object[] { EventArgs.Empty });
         }
 
         public static T Find<T>(Control root) where T : Control

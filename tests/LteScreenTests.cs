@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Xunit;
@@ -29,9 +28,7 @@ namespace YellowFinRemoteManager.Tests
                 Assert.Equal(new uint[] { 17, 301 }, bars.values.Keys);
                 Assert.Equal(-72.0, bars.values[301]);
 
-                list.Items[1].Selected = true;
-                typeof(GUIList).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(list, new object[] { EventArgs.Empty });
+                Screens.Choose(list, 1);
                 Assert.Equal(2, action);
                 Assert.Equal(17, chosen);
 

@@ -1,6 +1,5 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Text;
 using System.Threading;
 using System.Windows.Forms;
@@ -41,9 +40,7 @@ namespace YellowFinRemoteManager.Tests
                 Assert.Equal("42", list.Items[0].Text);
                 Assert.Contains("V3.01", window.Text);
 
-                list.Items[0].Selected = true;
-                typeof(GUIList).GetMethod("OnDoubleClick", BindingFlags.NonPublic | BindingFlags.Instance)
-                    .Invoke(list, new object[] { EventArgs.Empty });
+                Screens.Choose(list, 0);
                 Assert.Equal(new byte[] { WiMax.cmdSetSingleParms, 42, 0 }, unit.ReadFrame());
                 Assert.True(Screens.Find<LteBase>(window).Visible);
 
