@@ -4,9 +4,10 @@ using Evrafen;
 namespace YellowFinRemoteManager
 {
     /// <summary>
-    /// One LTE base as the unit hears it, from one record (rspLteData). Layout: UInt16 ID, Int16
-    /// RSSI, RSRP, RSRQ, CINR (each in 1/16 units), byte flags (1: multipath follows, 2: spectrum
-    /// follows), then 64 x (Int16 re, Int16 im) when multipath, then 64 x Int16 when spectrum.
+    /// One LTE base as the unit hears it, from one record (rspLteData). Layout: byte ID (the index
+    /// that WiMax.QueueIndex and SingleIndex carry), Int16 RSSI, RSRP, RSRQ, CINR (each in 1/16
+    /// units), byte flags (1: multipath follows, 2: spectrum follows), then 64 x (Int16 re, Int16 im)
+    /// when multipath, then 64 x Int16 when spectrum.
     /// </summary>
     public class LteData
     {
@@ -14,7 +15,7 @@ namespace YellowFinRemoteManager
         public const byte MULTIPATH_FOLLOWS = 1;
         public const byte SPECTRUM_FOLLOWS = 2;
 
-        public UInt16 ID;
+        public byte ID;
         public double RSSI;
         public double RSSP;
         public double RSRQ;
@@ -34,13 +35,13 @@ namespace YellowFinRemoteManager
 
         public void Load(byte[] data, UInt32 length)
         {
-            ID = BitConverter.ToUInt16(data, 0);
-            RSSI = BitConverter.ToInt16(data, 2) / 16.0;
-            RSSP = BitConverter.ToInt16(data, 4) / 16.0;
-            RSRQ = BitConverter.ToInt16(data, 6) / 16.0;
-            CINR = BitConverter.ToInt16(data, 8) / 16.0;
-            byte flags = data[10];
-            int i = 11;
+            ID = data[0];
+            RSSI = BitConverter.ToInt16(data, 1) / 16.0;
+            RSSP = BitConverter.ToInt16(data, 3) / 16.0;
+            RSRQ = BitConverter.ToInt16(data, 5) / 16.0;
+            CINR = BitConverter.ToInt16(data, 7) / 16.0;
+            byte flags = data[9];
+            int i = 10;
 
             MultipathLoaded = (flags & MULTIPATH_FOLLOWS) != 0;
             for (int k = 0; MultipathLoaded && k < POINTS; k++, i += 4)

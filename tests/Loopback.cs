@@ -124,14 +124,14 @@ namespace YellowFinRemoteManager.Tests
         /// An LTE data record's data: base id, RSSI in dBm, RSRP, RSRQ and CINR, flags, then the
         /// multipath and spectrum words the flags announce.
         /// </summary>
-        public static byte[] LteRecord(UInt16 id, short rssi, byte flags, params short[] words)
+        public static byte[] LteRecord(byte id, short rssi, byte flags, params short[] words)
         {
             short[] values = { rssi, (short)(rssi - 20), -10, 12 };
-            return BitConverter.GetBytes(id).Concat(values.SelectMany(v => BitConverter.GetBytes((short)(16 * v))))
+            return new byte[] { id }.Concat(values.SelectMany(v => BitConverter.GetBytes((short)(16 * v))))
                 .Concat(new byte[] { flags }).Concat(words.SelectMany(w => BitConverter.GetBytes(w))).ToArray();
         }
 
-        public static LteData Base(UInt16 id, short rssi, byte flags, params short[] words)
+        public static LteData Base(byte id, short rssi, byte flags, params short[] words)
         {
             byte[] record = LteRecord(id, rssi, flags, words);
             LteData data = new LteData();

@@ -18,15 +18,15 @@ namespace YellowFinRemoteManager.Tests
                 int action = 0, chosen = 0;
                 channel.Action += (sender, e) => { action = e.Action; chosen = e.Value; };
 
-                channel.NewData(Screens.Base(301, -70, 0));
+                channel.NewData(Screens.Base(201, -70, 0));
                 channel.NewData(Screens.Base(17, -90, 0));
-                channel.NewData(Screens.Base(301, -72, 0));
+                channel.NewData(Screens.Base(201, -72, 0));
                 GUIList list = Screens.Find<GUIList>(channel);
                 BarChart bars = Screens.Find<BarChart>(channel);
-                Assert.Equal(new[] { "301", "17" }, list.Items.Cast<ListViewItem>().Select(row => row.Text));
+                Assert.Equal(new[] { "201", "17" }, list.Items.Cast<ListViewItem>().Select(row => row.Text));
                 Assert.Equal("-72.00", list.Items[0].SubItems[1].Text);
-                Assert.Equal(new uint[] { 17, 301 }, bars.values.Keys);
-                Assert.Equal(-72.0, bars.values[301]);
+                Assert.Equal(new uint[] { 17, 201 }, bars.values.Keys);
+                Assert.Equal(-72.0, bars.values[201]);
 
                 Screens.Choose(list, 1);
                 Assert.Equal(2, action);

@@ -30,18 +30,18 @@ namespace YellowFinRemoteManager.Tests
                 Assert.Equal(new byte[] { WiMax.cmdSetWiFrequency, 1, 0x88, 0xC2, 0, 0 }, unit.ReadFrame());
 
                 unit.SendRecord(Encoding.ASCII.GetBytes("\u0001V3.01\0"));
-                unit.SendRecord(new byte[] { WiMax.rspLteData }.Concat(Screens.LteRecord(42, -70, 0)).ToArray());
+                unit.SendRecord(new byte[] { WiMax.rspLteData }.Concat(Screens.LteRecord(201, -70, 0)).ToArray());
                 GUIList list = Screens.Find<GUIList>(window);
                 for (int wait = 0; wait < 500 && list.Items.Count == 0; wait++)
                 {
                     Application.DoEvents();
                     Thread.Sleep(10);
                 }
-                Assert.Equal("42", list.Items[0].Text);
+                Assert.Equal("201", list.Items[0].Text);
                 Assert.Contains("V3.01", window.Text);
 
                 Screens.Choose(list, 0);
-                Assert.Equal(new byte[] { WiMax.cmdSetSingleParms, 42, 0 }, unit.ReadFrame());
+                Assert.Equal(new byte[] { WiMax.cmdSetSingleParms, 201, 0 }, unit.ReadFrame());
                 Assert.True(Screens.Find<LteBase>(window).Visible);
 
                 window.Close();
