@@ -46,7 +46,7 @@ namespace YellowFinRemoteManager
                     m_report3 = new List<DataObject3>();
                     foreach (DataRow row in dt.Rows)
                     {
-                        m_report3.Add(new DataObject3(Convert.ToInt32(row[0]), (DateTime)row[1], Convert.ToInt32(row[0]), Convert.ToInt32(row[0])));
+                        m_report3.Add(new DataObject3(Convert.ToInt32(row[0]), (DateTime)row[1], Convert.ToInt32(row[2]), Convert.ToInt32(row[3])));
                     }
                     break;
             }
