@@ -332,9 +332,9 @@ namespace YellowFinRemoteManager
                 {
                     Double.TryParse(lbList.Items[i].ToString(), out frequency);
 
-                    // Entries are stored in MHz as whole steps of 0.05 MHz. The cast truncates, so
-                    // 146.52 MHz gives 2930.4, is stored as 2930 and reloads as 146.50.
-                    val = (uint)(MHz(frequency) / .05);
+                    // Entries are stored in MHz as whole steps of 0.05 MHz, rounded to the nearest
+                    // step, so 146.52 MHz gives 2930.4, is stored as 2930 and reloads as 146.50.
+                    val = (uint)Math.Round(MHz(frequency) / .05);
 
                     Toolbox.ToBytes(val, ref b, index);
                     index += 4;
@@ -381,7 +381,7 @@ namespace YellowFinRemoteManager
 
                         // The file always holds MHz, so each value is converted to the selected
                         // unit before it is shown.
-                        lbList.Items.Add(Normalize(frequency).ToString("F02"));
+                        lbList.Items.Add(Normalize(frequency).ToString(rbGHz.Checked ? "0.00###" : "F02"));
                     }
                 }
                 else MessageBox.Show("This file is not a valid frequency list.");
@@ -431,7 +431,7 @@ namespace YellowFinRemoteManager
                 // Text that does not parse is added as 0.00.
                 Double.TryParse(tbFrequency.Text, out freq);
 
-                lbList.Items.Add(freq.ToString("F02"));
+                lbList.Items.Add(freq.ToString(rbGHz.Checked ? "0.00###" : "F02"));
                 tbFrequency.Clear();
                 tbFrequency.Focus();
             }
@@ -521,7 +521,7 @@ namespace YellowFinRemoteManager
                     if (UnitIndex == 0) freq /= 1000;
 
                     lbList.Items.RemoveAt(i);
-                    lbList.Items.Insert(i, freq.ToString("F02"));
+                    lbList.Items.Insert(i, freq.ToString("0.00###"));
                 }
 
                 if (tbFrequency.Text.Length > 0)
@@ -530,7 +530,7 @@ namespace YellowFinRemoteManager
                     freq /= 1000;                
                     if (UnitIndex == 0) freq /= 1000;
 
-                    tbFrequency.Text = freq.ToString("F02");
+                    tbFrequency.Text = freq.ToString("0.00###");
                 }
 
                 UnitIndex = 2;

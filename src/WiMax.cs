@@ -355,8 +355,8 @@ namespace YellowFinRemoteManager
 
         public static void QueueFrequency(double frequency)
         {
-            // Converts MHz to 0.05 MHz steps, truncating: 2490.0 gives 49800.
-            SingleFrequency = (uint)(frequency / 0.05);
+            // Converts MHz to the nearest 0.05 MHz step: 2490.0 gives 49800.
+            SingleFrequency = (uint)Math.Round(frequency / 0.05);
         }
 
 
@@ -430,9 +430,9 @@ namespace YellowFinRemoteManager
             if (FrequencyListLength == FREQUENCY_LIST_MAX)
                 return -1;
 
-            // Frequencies are stored in 0.05 MHz steps; 2490 MHz becomes 49800. The cast
-            // truncates, so a value just under a step boundary drops to the lower step.
-            uint localFreq = (uint)(frequency / 0.05);
+            // Frequencies are stored in 0.05 MHz steps, rounded to the nearest step; 2490 MHz
+            // becomes 49800.
+            uint localFreq = (uint)Math.Round(frequency / 0.05);
             FrequencyList[FrequencyListLength] = localFreq;
             FrequencyListLength++;
             return 0;
