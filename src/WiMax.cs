@@ -833,7 +833,7 @@ namespace YellowFinRemoteManager
         {
             UInt32 frequency = System.BitConverter.ToUInt32(data, 0);
             CurrentChannel = StepToChannel(frequency);
-            MessageBox.Show(frequency.ToString());
+            System.Diagnostics.Debug.WriteLine(frequency.ToString());
         }
 
 

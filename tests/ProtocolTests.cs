@@ -1,6 +1,7 @@
 using System;
 using System.Linq;
 using System.Text;
+using System.Threading.Tasks;
 using Xunit;
 
 namespace YellowFinRemoteManager.Tests
@@ -38,6 +39,10 @@ namespace YellowFinRemoteManager.Tests
             WiMax.ProcessRecord(WiMax.rspSetSingleIndex, new byte[] { 7, 1 }, 2);
             Assert.Equal(7, WiMax.CurrentPreamble);
             Assert.Equal(1, WiMax.FrequencyListIndex);
+
+            // The reply to a set-frequency stores the channel and opens no dialog.
+            Assert.True(Task.Run(() => WiMax.ProcessRecord(WiMax.rspSetFrequency, BitConverter.GetBytes(12185u), 4)).Wait(5000));
+            Assert.Equal(6, WiMax.CurrentChannel);
 
             WiMax.ClearFrequencyList();
             WiMax.AddFrequency(2490);
