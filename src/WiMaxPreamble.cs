@@ -128,7 +128,7 @@ namespace YellowFinRemoteManager
                     this.SlideLeft(this.pnlWPCinr, this.pnlWPMultipath);
                     break;
                 case 1:
-                    WiMax.SetProcessingMode(false, true, false);
+                    WiMax.SetProcessingMode(false, false, false);
                     this.SlideRight(this.pnlWPCinr, this.pnlWPRssi);
                     break;
             }
@@ -139,7 +139,7 @@ namespace YellowFinRemoteManager
             switch (e.Direction)
             {
                 case -1:
-                    WiMax.SetProcessingMode(true, false, false);
+                    WiMax.SetProcessingMode(false, false, false);
                     this.SlideLeft(this.pnlWPRssi, this.pnlWPCinr);
                     break;
                 case 1:

@@ -1,4 +1,5 @@
 using System;
+using System.Reflection;
 using System.Windows.Forms;
 using Xunit;
 
@@ -30,6 +31,14 @@ namespace YellowFinRemoteManager.Tests
                 Assert.Equal(new byte[] { WiMax.cmdSetProcessingFlags, 1, 0 }, unit.ReadFrame());
                 Screens.Find<RadioButton>(screen, "rbSpectrum").Checked = true;
                 Assert.Equal(new byte[] { WiMax.cmdSetProcessingFlags, 2, 0 }, unit.ReadFrame());
+
+                // Sliding to either time graph (RSSI to CINR, CINR back to RSSI) turns every flag off.
+                foreach (string slide in new[] { "rssi_Slide", "cinr_Slide" })
+                {
+                    typeof(WiMaxPreamble).GetMethod(slide, BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Invoke(screen, new object[] { null, new Grid.SlideEventArgs(slide == "rssi_Slide" ? -1 : 1) });
+                    Assert.Equal(new byte[] { WiMax.cmdSetProcessingFlags, 0, 0 }, unit.ReadFrame());
+                }
             }
         }
     }
