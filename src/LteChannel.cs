@@ -170,7 +170,7 @@ namespace YellowFinRemoteManager
 
             pnlWC.Top = btnReturnToScan.Bottom + 1;
             pnlWC.Left = 0;
-            pnlWC.Height = this.Bottom - pnlWC.Top;
+            pnlWC.Height = this.Height - pnlWC.Top;
             pnlWC.Width = this.Width;
         }
 
