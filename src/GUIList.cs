@@ -48,7 +48,7 @@ namespace YellowFinRemoteManager
                 row = Items.Add(id, id, -1);
                 row.SubItems.AddRange(new string[] { "", "", "", "" });
             }
-            double[] values = { data.RSSI, data.RSSP, data.RSRQ, data.CINR };
+            double[] values = { data.RSSI, data.RSRP, data.RSRQ, data.CINR };
             for (int i = 0; i < values.Length; i++)
                 row.SubItems[i + 1].Text = values[i].ToString("F02");
             row.Tag = DateTime.Now;

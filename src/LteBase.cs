@@ -595,7 +595,7 @@ namespace YellowFinRemoteManager
         {
             tbID.Text = data.ID.ToString();
             tbRssi.Text = data.RSSI.ToString("F02");
-            tbRsrp.Text = data.RSSP.ToString("F02");
+            tbRsrp.Text = data.RSRP.ToString("F02");
             // The frequency comes from WiMax.SingleFrequency, not from the incoming data.
             tbFrequency.Text = WiMax.Rf.MHz(WiMax.SingleFrequency).ToString("F02") + " MHz";
             tbRsrq.Text = data.RSRQ.ToString("F02");

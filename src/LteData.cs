@@ -17,7 +17,7 @@ namespace YellowFinRemoteManager
 
         public byte ID;
         public double RSSI;
-        public double RSSP;
+        public double RSRP;
         public double RSRQ;
         public double CINR;
 
@@ -37,7 +37,7 @@ namespace YellowFinRemoteManager
         {
             ID = data[0];
             RSSI = BitConverter.ToInt16(data, 1) / 16.0;
-            RSSP = BitConverter.ToInt16(data, 3) / 16.0;
+            RSRP = BitConverter.ToInt16(data, 3) / 16.0;
             RSRQ = BitConverter.ToInt16(data, 5) / 16.0;
             CINR = BitConverter.ToInt16(data, 7) / 16.0;
             byte flags = data[9];
