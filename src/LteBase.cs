@@ -25,23 +25,23 @@ namespace YellowFinRemoteManager
         private System.Windows.Forms.Panel pnlWPSpectrum;
         private System.Windows.Forms.Panel pnlWPMultipath;
         private System.Windows.Forms.TextBox tbID;
-        private System.Windows.Forms.Label lPreamble;
+        private System.Windows.Forms.Label lID;
         private System.Windows.Forms.Label lFrequency;
         private System.Windows.Forms.TextBox tbFrequency;
         private System.Windows.Forms.TextBox tbRsrp;
-        private System.Windows.Forms.Label lSegment;
+        private System.Windows.Forms.Label lRsrp;
         private System.Windows.Forms.TextBox tbRssi;
-        private System.Windows.Forms.Label lCellID;
+        private System.Windows.Forms.Label lRssi;
         private System.Windows.Forms.Button btnReturnToScan;
         private System.Windows.Forms.Button btnReturnToChannel;
 
         private Grid spec;
         private MultipathGrid mpath;
 
-        private System.Windows.Forms.Label lRssi;
+        private System.Windows.Forms.Label lCinr;
         private System.Windows.Forms.TextBox tbCinr;
         private System.Windows.Forms.TextBox tbRsrq;
-        private System.Windows.Forms.Label lCinr;
+        private System.Windows.Forms.Label lRsrq;
         private TemporalWBar rssi;
         private TemporalWBar cinr;
         private System.Windows.Forms.Panel pnlWPCinr;
@@ -72,19 +72,19 @@ namespace YellowFinRemoteManager
             this.rbMultipath = new System.Windows.Forms.RadioButton();
             this.rbCinr = new System.Windows.Forms.RadioButton();
             this.rbRssi = new System.Windows.Forms.RadioButton();
-            this.lRssi = new System.Windows.Forms.Label();
+            this.lCinr = new System.Windows.Forms.Label();
             this.tbCinr = new System.Windows.Forms.TextBox();
             this.btnReturnToChannel = new System.Windows.Forms.Button();
             this.tbRsrq = new System.Windows.Forms.TextBox();
-            this.lCinr = new System.Windows.Forms.Label();
+            this.lRsrq = new System.Windows.Forms.Label();
             this.tbRsrp = new System.Windows.Forms.TextBox();
-            this.lSegment = new System.Windows.Forms.Label();
+            this.lRsrp = new System.Windows.Forms.Label();
             this.tbRssi = new System.Windows.Forms.TextBox();
             this.lFrequency = new System.Windows.Forms.Label();
-            this.lCellID = new System.Windows.Forms.Label();
+            this.lRssi = new System.Windows.Forms.Label();
             this.tbFrequency = new System.Windows.Forms.TextBox();
             this.tbID = new System.Windows.Forms.TextBox();
-            this.lPreamble = new System.Windows.Forms.Label();
+            this.lID = new System.Windows.Forms.Label();
             this.pnlWPSpectrum = new System.Windows.Forms.Panel();
             this.pnlWPMultipath = new System.Windows.Forms.Panel();
             this.btnReturnToScan = new System.Windows.Forms.Button();
@@ -98,19 +98,19 @@ namespace YellowFinRemoteManager
             // 
             this.pnlWPTop.BackColor = System.Drawing.Color.FromArgb(((int)(((byte)(255)))), ((int)(((byte)(224)))), ((int)(((byte)(192)))));
             this.pnlWPTop.Controls.Add(this.groupBox1);
-            this.pnlWPTop.Controls.Add(this.lRssi);
+            this.pnlWPTop.Controls.Add(this.lCinr);
             this.pnlWPTop.Controls.Add(this.tbCinr);
             this.pnlWPTop.Controls.Add(this.btnReturnToChannel);
             this.pnlWPTop.Controls.Add(this.tbRsrq);
-            this.pnlWPTop.Controls.Add(this.lCinr);
+            this.pnlWPTop.Controls.Add(this.lRsrq);
             this.pnlWPTop.Controls.Add(this.tbRsrp);
-            this.pnlWPTop.Controls.Add(this.lSegment);
+            this.pnlWPTop.Controls.Add(this.lRsrp);
             this.pnlWPTop.Controls.Add(this.tbRssi);
             this.pnlWPTop.Controls.Add(this.lFrequency);
-            this.pnlWPTop.Controls.Add(this.lCellID);
+            this.pnlWPTop.Controls.Add(this.lRssi);
             this.pnlWPTop.Controls.Add(this.tbFrequency);
             this.pnlWPTop.Controls.Add(this.tbID);
-            this.pnlWPTop.Controls.Add(this.lPreamble);
+            this.pnlWPTop.Controls.Add(this.lID);
             this.pnlWPTop.Dock = System.Windows.Forms.DockStyle.Left;
             this.pnlWPTop.Location = new System.Drawing.Point(0, 0);
             this.pnlWPTop.Name = "pnlWPTop";
@@ -177,14 +177,14 @@ namespace YellowFinRemoteManager
             this.rbRssi.UseVisualStyleBackColor = true;
             this.rbRssi.CheckedChanged += new System.EventHandler(this.rbRssi_CheckedChanged);
             // 
-            // lRssi
+            // lCinr
             // 
-            this.lRssi.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lRssi.Location = new System.Drawing.Point(10, 197);
-            this.lRssi.Name = "lRssi";
-            this.lRssi.Size = new System.Drawing.Size(98, 19);
-            this.lRssi.TabIndex = 12;
-            this.lRssi.Text = "PCINR (dB)";
+            this.lCinr.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lCinr.Location = new System.Drawing.Point(10, 197);
+            this.lCinr.Name = "lCinr";
+            this.lCinr.Size = new System.Drawing.Size(98, 19);
+            this.lCinr.TabIndex = 12;
+            this.lCinr.Text = "PCINR (dB)";
             // 
             // tbCinr
             // 
@@ -216,14 +216,14 @@ namespace YellowFinRemoteManager
             this.tbRsrq.Size = new System.Drawing.Size(87, 22);
             this.tbRsrq.TabIndex = 11;
             // 
-            // lCinr
+            // lRsrq
             // 
-            this.lCinr.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lCinr.Location = new System.Drawing.Point(10, 161);
-            this.lCinr.Name = "lCinr";
-            this.lCinr.Size = new System.Drawing.Size(98, 16);
-            this.lCinr.TabIndex = 10;
-            this.lCinr.Text = "RSRQ (dBm)";
+            this.lRsrq.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lRsrq.Location = new System.Drawing.Point(10, 161);
+            this.lRsrq.Name = "lRsrq";
+            this.lRsrq.Size = new System.Drawing.Size(98, 16);
+            this.lRsrq.TabIndex = 10;
+            this.lRsrq.Text = "RSRQ (dBm)";
             // 
             // tbRsrp
             // 
@@ -234,14 +234,14 @@ namespace YellowFinRemoteManager
             this.tbRsrp.Size = new System.Drawing.Size(87, 22);
             this.tbRsrp.TabIndex = 9;
             // 
-            // lSegment
+            // lRsrp
             // 
-            this.lSegment.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lSegment.Location = new System.Drawing.Point(10, 122);
-            this.lSegment.Name = "lSegment";
-            this.lSegment.Size = new System.Drawing.Size(98, 16);
-            this.lSegment.TabIndex = 8;
-            this.lSegment.Text = "RSRP (dBm)";
+            this.lRsrp.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lRsrp.Location = new System.Drawing.Point(10, 122);
+            this.lRsrp.Name = "lRsrp";
+            this.lRsrp.Size = new System.Drawing.Size(98, 16);
+            this.lRsrp.TabIndex = 8;
+            this.lRsrp.Text = "RSRP (dBm)";
             // 
             // tbRssi
             // 
@@ -261,14 +261,14 @@ namespace YellowFinRemoteManager
             this.lFrequency.TabIndex = 4;
             this.lFrequency.Text = "Frequency";
             // 
-            // lCellID
+            // lRssi
             // 
-            this.lCellID.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lCellID.Location = new System.Drawing.Point(10, 80);
-            this.lCellID.Name = "lCellID";
-            this.lCellID.Size = new System.Drawing.Size(82, 16);
-            this.lCellID.TabIndex = 6;
-            this.lCellID.Text = "RSSI (dBm)";
+            this.lRssi.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lRssi.Location = new System.Drawing.Point(10, 80);
+            this.lRssi.Name = "lRssi";
+            this.lRssi.Size = new System.Drawing.Size(82, 16);
+            this.lRssi.TabIndex = 6;
+            this.lRssi.Text = "RSSI (dBm)";
             // 
             // tbFrequency
             // 
@@ -288,14 +288,14 @@ namespace YellowFinRemoteManager
             this.tbID.Size = new System.Drawing.Size(121, 22);
             this.tbID.TabIndex = 1;
             // 
-            // lPreamble
+            // lID
             // 
-            this.lPreamble.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
-            this.lPreamble.Location = new System.Drawing.Point(10, 11);
-            this.lPreamble.Name = "lPreamble";
-            this.lPreamble.Size = new System.Drawing.Size(72, 16);
-            this.lPreamble.TabIndex = 0;
-            this.lPreamble.Text = "Base ID";
+            this.lID.Font = new System.Drawing.Font("Microsoft Sans Serif", 9.75F, System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, ((byte)(0)));
+            this.lID.Location = new System.Drawing.Point(10, 11);
+            this.lID.Name = "lID";
+            this.lID.Size = new System.Drawing.Size(72, 16);
+            this.lID.TabIndex = 0;
+            this.lID.Text = "Base ID";
             // 
             // pnlWPSpectrum
             // 
@@ -358,8 +358,8 @@ namespace YellowFinRemoteManager
             this.Controls.Add(this.pnlWPTop);
             this.Name = "LteBase";
             this.Size = new System.Drawing.Size(900, 511);
-            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.WiMaxPreamble_MouseDown);
-            this.Resize += new System.EventHandler(this.WiMaxPreamble_Resize);
+            this.MouseDown += new System.Windows.Forms.MouseEventHandler(this.LteBase_MouseDown);
+            this.Resize += new System.EventHandler(this.LteBase_Resize);
             this.pnlWPTop.ResumeLayout(false);
             this.pnlWPTop.PerformLayout();
             this.groupBox1.ResumeLayout(false);
@@ -686,7 +686,7 @@ namespace YellowFinRemoteManager
 
         }
 
-        private void WiMaxPreamble_Resize(object sender, EventArgs e)
+        private void LteBase_Resize(object sender, EventArgs e)
         {
             ResizeGraphs();
         }
@@ -919,7 +919,7 @@ namespace YellowFinRemoteManager
             this.OnAction(new ActionEventArgs(2, (int)0));
         }
 
-        private void WiMaxPreamble_MouseDown(object sender, MouseEventArgs e)
+        private void LteBase_MouseDown(object sender, MouseEventArgs e)
         {
         }
 

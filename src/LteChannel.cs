@@ -62,16 +62,16 @@ namespace YellowFinRemoteManager
             this.btnReturnToScan.UseVisualStyleBackColor = false;
             this.btnReturnToScan.Click += new System.EventHandler(this.btnReturnToScan_Click);
             // 
-            // WiMaxChannel
+            // LteChannel
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.btnReturnToScan);
             this.Controls.Add(this.pnlWC);
             this.Controls.Add(this.pnlWCTop);
-            this.Name = "WiMaxChannel";
+            this.Name = "LteChannel";
             this.Size = new System.Drawing.Size(418, 354);
-            this.Resize += new System.EventHandler(this.WiMaxChannel_Resize);
+            this.Resize += new System.EventHandler(this.LteChannel_Resize);
             this.ResumeLayout(false);
         }
 
@@ -153,7 +153,7 @@ namespace YellowFinRemoteManager
             if (bc != null) bc.WatchDog(fall_off_time);
         }
 
-        private void WiMaxChannel_Resize(object sender, EventArgs e)
+        private void LteChannel_Resize(object sender, EventArgs e)
         {
             pnlWCTop.Top = 0;
             pnlWCTop.Left = 0;
