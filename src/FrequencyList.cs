@@ -334,7 +334,7 @@ namespace YellowFinRemoteManager
 
                     // Entries are stored in MHz as whole steps of 0.05 MHz, rounded to the nearest
                     // step, so 146.52 MHz gives 2930.4, is stored as 2930 and reloads as 146.50.
-                    val = (uint)Math.Round(MHz(frequency) / .05);
+                    val = (uint)Math.Round(MHz(frequency) / RF.STEP_MHZ);
 
                     Toolbox.ToBytes(val, ref b, index);
                     index += 4;
@@ -355,8 +355,7 @@ namespace YellowFinRemoteManager
                 FileStream fs = new FileStream(openFileDialog.FileName, FileMode.Open, FileAccess.Read);
                 BinaryReader br = new BinaryReader(fs);
 
-                byte[] b = new byte[6];
-                b = br.ReadBytes(6);
+                byte[] b = br.ReadBytes(6);
 
                 ASCIIEncoding encoding = new ASCIIEncoding();
                 string s = encoding.GetString(b, 0, 6);
@@ -377,7 +376,7 @@ namespace YellowFinRemoteManager
                         b = br.ReadBytes(4);
                         uint val = BitConverter.ToUInt32(b, 0);
 
-                        frequency = (double)val * .05;
+                        frequency = val * RF.STEP_MHZ;
 
                         // The file always holds MHz, so each value is converted to the selected
                         // unit before it is shown.

@@ -624,7 +624,7 @@ namespace YellowFinRemoteManager
                 Evrafen.FFT.InverseTransform(ref f, F, w, nTD);
                 s = 0;
                 // nt must not exceed nTD, because f and mp hold only nTD entries.
-                nt = 2048;
+                nt = nTD;
 
                 // Replaces the 0..63 X range set in the constructor with the full 2048-point
                 // profile.
@@ -640,13 +640,13 @@ namespace YellowFinRemoteManager
 
                 for (uint i = 0; i < nt; i++)
                 {
-                    mp[i] = (double)f[i].MagSq / s;
+                    mp[i] = f[i].MagSq / s;
                     // Scales the share by 10000: a tap holding 2% of the power becomes 200, the
                     // top of the Y range set in the constructor.
                     mp[i] *= 10000.0;
                     // Rotates the profile circularly by 409 samples: i = 0 is drawn at 409, and i
                     // = 1639 wraps to 0.
-                    mpath.SetPoint((i + 409) % 2048, 0, (int)mp[i]);
+                    mpath.SetPoint((i + 409) % nTD, 0, (int)mp[i]);
                 }
                 
                 mpath.Display();
@@ -656,7 +656,7 @@ namespace YellowFinRemoteManager
             if (data.SpectrumLoaded)
             {
 
-                uint n = 64;
+                uint n = LteData.POINTS;
                 spec.SetDataRangeX(0, n);
 
                 // With a zero total the ratio below would divide by zero, so nothing is drawn and
@@ -673,7 +673,7 @@ namespace YellowFinRemoteManager
                         }
                         else
                         {
-                            sp[i] = 10 * Math.Log10((double)(data.Spec[i]) / (double)(data.SpecTotal));
+                            sp[i] = 10 * Math.Log10((double)data.Spec[i] / data.SpecTotal);
                         }
                         // Swaps the two halves so bin 0 lands in the middle: i = 0 goes to 32 and
                         // i = 32 goes to 0, matching the symmetric -0.56..0.56 legend.
@@ -911,12 +911,12 @@ namespace YellowFinRemoteManager
         {
             // Action 1 returns to the scan list and action 2 returns to the channel. The value is
             // always 0.
-            this.OnAction(new ActionEventArgs(1, (int)0));
+            this.OnAction(new ActionEventArgs(1, 0));
         }
 
         private void btnReturnToChannel_Click(object sender, EventArgs e)
         {
-            this.OnAction(new ActionEventArgs(2, (int)0));
+            this.OnAction(new ActionEventArgs(2, 0));
         }
 
         private void LteBase_MouseDown(object sender, MouseEventArgs e)

@@ -130,7 +130,7 @@ namespace YellowFinRemoteManager
 
         private void gl_Return(object sender, GUIList.ReturnEventArgs e)
         {
-            OnAction(new ActionEventArgs(2, (int)e.Index));
+            OnAction(new ActionEventArgs(2, e.Index));
         }
 
         public void NewData(LteData data)
@@ -138,7 +138,7 @@ namespace YellowFinRemoteManager
             // gl and bc are both created in the constructor, so checking bc also covers gl.
             if (bc != null)
             {
-                bc.SetValue((uint)data.ID, data.RSSI);
+                bc.SetValue(data.ID, data.RSSI);
                 bc.Invalidate();
 
                 gl.NewData(data);

@@ -356,7 +356,7 @@ namespace YellowFinRemoteManager
         public static void QueueFrequency(double frequency)
         {
             // Converts MHz to the nearest 0.05 MHz step: 2490.0 gives 49800.
-            SingleFrequency = (uint)Math.Round(frequency / 0.05);
+            SingleFrequency = (uint)Math.Round(frequency / RF.STEP_MHZ);
         }
 
 
@@ -432,8 +432,7 @@ namespace YellowFinRemoteManager
 
             // Frequencies are stored in 0.05 MHz steps, rounded to the nearest step; 2490 MHz
             // becomes 49800.
-            uint localFreq = (uint)Math.Round(frequency / 0.05);
-            FrequencyList[FrequencyListLength] = localFreq;
+            FrequencyList[FrequencyListLength] = (uint)Math.Round(frequency / RF.STEP_MHZ);
             FrequencyListLength++;
             return 0;
         }
@@ -454,14 +453,12 @@ namespace YellowFinRemoteManager
 
                 if(savedCount > 0)
                 {
-                    double localDouble = 0;
                     for(int i=0;i<savedCount;i++)
                     {
                         // Saved entries hold step counts, so they are turned back into MHz before
                         // AddFrequency divides by 0.05 again; with an exact step value the result
                         // is the same count.
-                        localDouble = RetrieveScanListRegistry(i) * 0.05;
-                        AddFrequency(localDouble);
+                        AddFrequency(RetrieveScanListRegistry(i) * RF.STEP_MHZ);
                     }
                 }
                 else
@@ -478,7 +475,7 @@ namespace YellowFinRemoteManager
             packet[index++] = FrequencyListLength;
             for(int i = 0; i < FrequencyListLength; i++)
             {
-                Toolbox.ToBytes((uint)(FrequencyList[i]), ref packet, index); index += 4;
+                Toolbox.ToBytes(FrequencyList[i], ref packet, index); index += 4;
                 // Every send rewrites the saved list and count, so the list transmitted is also
                 // the one restored next session. Saved entries past the new count are left in
                 // place but not read back, because the count limits the reload.
@@ -602,7 +599,7 @@ namespace YellowFinRemoteManager
             if (Restore.Open() == 0)
             {
                 string tag = "AHScanList" + index.ToString();
-                output = Restore.Value(tag, (Int32)0);
+                output = Restore.Value(tag, 0);
                 Restore.Close();
             }
             return output;
@@ -614,7 +611,7 @@ namespace YellowFinRemoteManager
             if (Restore.Open() == 0)
             {
                 string tag = "BGScanList" + index.ToString();
-                output = Restore.Value(tag, (Int32)1);
+                output = Restore.Value(tag, 1);
                 Restore.Close();
             }
             return output;
@@ -728,13 +725,12 @@ namespace YellowFinRemoteManager
             // CreatePacket fills the buffer from offset 1 and returns the index of its last byte,
             // so the length written is index + 1, which includes the command byte at offset 0.
             byte[] packet = new byte[32];
-            int index = 0;
-            index = SpecParms.CreatePacket(ref packet, 1);
+            int index = SpecParms.CreatePacket(ref packet, 1);
 
             // Set after CreatePacket so the command byte at offset 0 is not overwritten.
             packet[0] = cmdSetScanData;
             if (Port != null)
-                Port.Write(packet, (uint)(index + 1));
+                Port.Write(packet, index + 1);
 
 
             // Every scan change, including each trigger and frequency setter below, is saved as
@@ -745,10 +741,10 @@ namespace YellowFinRemoteManager
                 Save.Value("ScanData_TrigPower", SpecParms.TriggerPower);
                 Save.Value("ScanData_TrigDelay", SpecParms.TriggerDelay);
                 Save.Value("ScanData_RefLevel", SpecParms.RefLevel);
-                Save.Value("ScanData_Ranges", (short)SpecParms.Ranges);
+                Save.Value("ScanData_Ranges", SpecParms.Ranges);
                 Save.Value("ScanData_StartBin", (int)SpecParms.StartBin);
                 Save.Value("ScanData_NumberOfBins", (int)SpecParms.NumberOfBins);
-                Save.Value("ScanData_Stride", (int)(1));
+                Save.Value("ScanData_Stride", 1);
                 Save.Value("ScanData_Samples", SpecParms.Samples);
                 Save.Value("ScanData_ResBW", SpecParms.ResBW);      
                 Save.Close();
@@ -826,7 +822,7 @@ namespace YellowFinRemoteManager
         private static void StoreSerialNumber(byte[] data, uint length)
         {
             // Always reads exactly 6 bytes regardless of length, so a shorter reply throws.
-            SerialNumber = System.Text.Encoding.ASCII.GetString(data, 0, (int)6);
+            SerialNumber = System.Text.Encoding.ASCII.GetString(data, 0, 6);
         }
 
         private static void StoreCurrentFrequency(byte[] data, uint length)

@@ -280,7 +280,7 @@ namespace YellowFinRemoteManager
                 {
                     // Each point is its share of the total power in those bins, as a percentage,
                     // so all points together sum to 100. This matches the 100-to-0 Y range.
-                    mp[i] = (double)data.Mp[i].MagSq / total;
+                    mp[i] = data.Mp[i].MagSq / total;
                     mp[i] *= 100.0;
                     // Rotates the plot so sample 0 lands 70% of the way across. For example, size
                     // 341 gives an offset of 341*70/100 = 238, so sample 0 is drawn at x = 238 and
@@ -328,7 +328,7 @@ namespace YellowFinRemoteManager
                             // The level is in dB relative to the whole spectrum. A bin holding a
                             // tenth of SpecTotal plots at -10.
                             this.sp[i] = 10 * Math.Log10((double)data.Spec[i] /
-                                (double)data.SpecTotal);
+                                data.SpecTotal);
                         }                        
                         // Swaps the two halves of the FFT so bin 0 lands in the centre. For
                         // example, with f = 1024, bin 0 is drawn at 512 and bin 512 at 0. This
